@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class MediumLevelUpdation : MonoBehaviour
+{
+
+    public GameObject[] levelButtons;
+
+    void OnEnable()
+    {
+        
+
+        for (int i = 0; i < levelButtons.Length; i++)
+        {
+            if (i <= PlayerPrefs.GetInt("unlock2", 0))
+            {
+                levelButtons[i].GetComponent<UnityEngine.UI.Button>().interactable = true; 
+                
+
+            }
+
+            else
+            {
+                levelButtons[i].transform.GetChild(0).gameObject.SetActive(false);
+                
+            }
+        }
+    }
+
+}
