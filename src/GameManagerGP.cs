@@ -65,6 +65,9 @@ public class GameManagerGP : MonoBehaviour {
         Time.timeScale = 0;
         StartPanel.SetActive(true);
         MyCoins = 0;
+        if (PlayerPrefs.GetInt("demo", 0) == 0) {
+            StartCoroutine(DemoRaceRoutine());
+        }
 
         // Only sources that exist and are active now are found, so anything spawned later keeps
         // its own mute state.
@@ -352,8 +355,7 @@ public class GameManagerGP : MonoBehaviour {
 
     /// <summary>
     /// Moves the tutorial forward one step, in this order: race, brake, movement, nitro, nitro
-    /// status, setting. The first OK stores demo as 1. No branch closes SettingDemo or starts the
-    /// pause step, so the chain stops at the setting panel unless other code continues it.
+    /// status, setting, pause. The first OK stores demo as 1; the OK on the pause step ends it.
     /// </summary>
     public void OKButton()
     {
@@ -378,6 +380,10 @@ public class GameManagerGP : MonoBehaviour {
         else if (NitroStatusDemo.activeInHierarchy) {
             NitroStatusDemo.SetActive(false);
             StartCoroutine(DemoSettingRoutine());
+        }
+        else if (SettingDemo.activeInHierarchy) {
+            SettingDemo.SetActive(false);
+            StartCoroutine(DemopauseRoutine());
         }
         else if (pauseDemo.activeInHierarchy) {
             pauseDemo.SetActive(false);

@@ -107,13 +107,13 @@ public class GarageUpdation : MonoBehaviour
             if (PlayerPrefs.GetInt("carpurchased1", 0) >= 1)
             {
                 GoButton.SetActive(true);
-                PurchaseButtons[1].SetActive(false);
+                PurchaseButtons[0].SetActive(false);
             }
 
             else
             {
                 GoButton.SetActive(false);
-                PurchaseButtons[1].SetActive(true);
+                PurchaseButtons[0].SetActive(true);
             }
 
         }
@@ -144,14 +144,14 @@ public class GarageUpdation : MonoBehaviour
             {
                 
                 GoButton.SetActive(true);               
-                PurchaseButtons[2].SetActive(false);
+                PurchaseButtons[1].SetActive(false);
             }
 
             else
             {
                 
                 GoButton.SetActive(false);               
-                PurchaseButtons[2].SetActive(true);
+                PurchaseButtons[1].SetActive(true);
             }
 
             
@@ -184,13 +184,13 @@ public class GarageUpdation : MonoBehaviour
             if (PlayerPrefs.GetInt("carpurchased3", 0) >= 1)
             {
                 GoButton.SetActive(true);              
-                PurchaseButtons[3].SetActive(false);
+                PurchaseButtons[2].SetActive(false);
             }
 
             else
             {
                 GoButton.SetActive(false);               
-                PurchaseButtons[3].SetActive(true);
+                PurchaseButtons[2].SetActive(true);
             }
         }
 
@@ -219,14 +219,14 @@ public class GarageUpdation : MonoBehaviour
             if (PlayerPrefs.GetInt("carpurchased4", 0) >= 1)
             {
                 GoButton.SetActive(true);               
-                PurchaseButtons[4].SetActive(false);
+                PurchaseButtons[3].SetActive(false);
             }
 
             else
             {
                 GoButton.SetActive(false);
                 
-                PurchaseButtons[4].SetActive(true);
+                PurchaseButtons[3].SetActive(true);
             }
         }
 
@@ -257,12 +257,12 @@ public class GarageUpdation : MonoBehaviour
             if (PlayerPrefs.GetInt("carpurchased5", 0) >= 1)
             {
                 GoButton.SetActive(true);                
-                PurchaseButtons[5].SetActive(false);
+                PurchaseButtons[4].SetActive(false);
             }
             else
             {
                 GoButton.SetActive(false);                
-                PurchaseButtons[5].SetActive(true);
+                PurchaseButtons[4].SetActive(true);
             }
         }
 
@@ -518,7 +518,8 @@ public class GarageUpdation : MonoBehaviour
     public void goButton()
     {
 
-        Advertisement.Show();
+        if (PlayerPrefs.GetInt("NoAds") != 1)
+            Advertisement.Show();
         
         if (PlayerPrefs.GetInt("GameMode") == 0)
         {

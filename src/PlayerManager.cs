@@ -79,6 +79,12 @@ public class PlayerManager : MonoBehaviour
             }
         }
 
+        if (other.tag == "Coin")
+        {
+            GameManagerGPScript.MyCoins++;
+            Destroy(other.gameObject);
+        }
+
         if (other.gameObject.tag == "freemodecomplete")
         {
             StartCoroutine(GameCompleteCoroutineSecond());
@@ -87,6 +93,7 @@ public class PlayerManager : MonoBehaviour
         else if (other.gameObject.tag == "gameover")
         {
             HealthSlider.value = 0f;
+            GameManagerGPScript.StartCoroutine(GameManagerGPScript.PanelDelay());
         }
     }
 
@@ -101,6 +108,8 @@ public class PlayerManager : MonoBehaviour
         if (other.gameObject.tag == "Hurdels")
         {
             HealthSlider.value -= 5f;
+            if (HealthSlider.value <= 0f)
+                GameManagerGPScript.StartCoroutine(GameManagerGPScript.PanelDelay());
         }
     }
 

@@ -18,7 +18,8 @@ public class PointsUpdation : MonoBehaviour {
 
 	void OnEnable () 
     {
-        Advertisement.Show();
+        if (PlayerPrefs.GetInt("NoAds") != 1)
+            Advertisement.Show();
         // Place comes from the first CheckPointsManager found; any value outside 1 to 4 pays
         // nothing and hides no stars.
         Pos = GameObject.FindObjectOfType<CheckPointsManager>().Position;
