@@ -215,7 +215,7 @@ public static class Scenes
         for (int j = 0; j < Checkpoints; j++)
         {
             var cp = Obj(name + "C" + j, level, j == 0, "CheckPoint");
-            cp.transform.position = new Vector3(0, 0, 100 * (j + 1));
+            cp.transform.position = new Vector3(50 * j, 0, 100 * (j + 1));
             cp.AddComponent<BoxCollider>();
             var manager = cp.AddComponent<CheckPointsManager>();
             manager.IsRace = !collecting;
