@@ -41,16 +41,16 @@ public static class Commands
         int dot = target.IndexOf('.');
         if (dot < 0) return "click takes Type.Method";
         string type = target.Substring(0, dot), name = target.Substring(dot + 1);
-        var component = Engine.roots.SelectMany(Active).SelectMany(g => g.GetComponents<Component>()).FirstOrDefault(c => c.GetType().Name == type);
+        var component = UnityEngine.Object.FindObjectsOfType<Component>().FirstOrDefault(c => c.GetType().Name == type);
         if (component == null) return "No active " + type + " in the scene";
-        var method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-            .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == (arg == null ? 0 : 1))
-            ?? component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-            .FirstOrDefault(m => m.Name == name && arg == null && m.GetParameters().Length == 1 && m.GetParameters()[0].IsOptional);
-        if (method == null) return type + " has no public method " + name + (arg == null ? "()" : "(argument)");
-        object[] args = method.GetParameters().Select(p => p.IsOptional && arg == null ? p.DefaultValue
-            : p.ParameterType == typeof(int) ? int.TryParse(arg, out int n) ? n : (object)null : arg).ToArray();
-        if (args.Contains(null) && method.GetParameters().Any(p => p.ParameterType == typeof(int))) return name + " takes a whole number";
+        var method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(m =>
+            m.Name == name && (arg == null ? m.GetParameters().All(p => p.IsOptional) : m.GetParameters().Length == 1));
+        if (method == null) return type + " has no public method " + name + (arg == null ? " without an argument" : " with one argument");
+        var parameter = method.GetParameters().FirstOrDefault();
+        object value = parameter == null ? null : arg == null ? parameter.DefaultValue
+            : parameter.ParameterType != typeof(int) ? arg : int.TryParse(arg, out int n) ? n : null;
+        if (parameter != null && value == null) return name + " takes a whole number";
+        object[] args = parameter == null ? null : new[] { value };
         Engine.Run(() => method.Invoke(component, args), type + "." + name);
         Engine.Step(FrameSeconds);
         return null;
@@ -73,9 +73,6 @@ public static class Commands
         Engine.Step(FrameSeconds);
         return null;
     }
-
-    static System.Collections.Generic.IEnumerable<GameObject> Active(GameObject g) =>
-        g.activeSelf ? new[] { g }.Concat(Enumerable.Range(0, g.transform.childCount).SelectMany(i => Active(g.transform.GetChild(i).gameObject))) : Enumerable.Empty<GameObject>();
 
     static string Show()
     {

@@ -39,7 +39,7 @@ namespace UnityEngine
         public T GetComponent<T>() => gameObject.GetComponent<T>();
     }
 
-    public class Behaviour : Component { public bool enabled = true; }
+    public class Behaviour : Component { }
 
     public class MonoBehaviour : Behaviour
     {
@@ -161,7 +161,7 @@ namespace UnityEngine
         internal static double clock;
 
         public static TextWriter Out = Console.Out;
-        public static int frameCount { get; private set; }
+        static int frameCount;
         public static int sceneIndex { get; private set; } = -1;
         public static string sceneName => sceneIndex < 0 ? "" : scenes[sceneIndex].name;
         public static bool quitRequested;
@@ -197,7 +197,7 @@ namespace UnityEngine
         public static void Step(float seconds = 0.02f)
         {
             frameCount++;
-            Time.deltaTime = seconds * Time.timeScale;
+            double deltaTime = seconds * Time.timeScale;
             Input.NextFrame();
             List<MonoBehaviour> todo;
             while ((todo = behaviours.Where(b => b.live && !b.started).ToList()).Count > 0)
@@ -218,34 +218,26 @@ namespace UnityEngine
             foreach (var o in destroyQueue.ToList()) DestroyNow(o);
             destroyQueue.Clear();
             // Time.time is the time at the start of the frame, as in Unity.
-            clock += Time.deltaTime;
+            clock += deltaTime;
             if (pendingLoad >= 0) Load(pendingLoad);
         }
 
+        // The scripts destroy whole objects only.
         static void DestroyNow(Object o)
         {
-            if (o.destroyed) return;
-            if (o is GameObject g)
-            {
-                var all = Subtree(g).ToList();
-                foreach (var d in all) { d.destroyed = true; foreach (var c in d.components) c.destroyed = true; }
-                g.transform.parent = null;
-                foreach (var d in all) objects.Remove(d);
-                behaviours.RemoveAll(b => b.destroyed);
-            }
-            else if (o is Component c)
-            {
-                c.destroyed = true;
-                c.gameObject.components.Remove(c);
-                if (c is MonoBehaviour mb) Sync(mb);
-            }
+            if (!(o is GameObject g) || g.destroyed) return;
+            var all = Subtree(g).ToList();
+            foreach (var d in all) { d.destroyed = true; foreach (var c in d.components) c.destroyed = true; }
+            g.transform.parent = null;
+            foreach (var d in all) objects.Remove(d);
+            behaviours.RemoveAll(b => b.destroyed);
         }
 
         static IEnumerable<GameObject> Subtree(GameObject g) =>
             new[] { g }.Concat(g.transform.children.SelectMany(t => Subtree(t.gameObject)));
 
         /// <summary>Brings each script below g in line with its object's state: Awake and OnEnable
-        /// on becoming active, OnDisable and an end to its coroutines on becoming inactive.</summary>
+        /// on becoming active, an end to its coroutines on becoming inactive.</summary>
         internal static void Refresh(GameObject g)
         {
             if (building) return;
@@ -267,7 +259,6 @@ namespace UnityEngine
             {
                 mb.live = false;
                 coroutines.RemoveAll(co => co.owner == mb);
-                if (!mb.destroyed) Send(mb, "OnDisable");
             }
         }
 

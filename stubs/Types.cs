@@ -64,7 +64,6 @@ namespace UnityEngine
         Quaternion rotation;
         bool set;
 
-        public static Matrix4x4 identity => default;
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) => new Matrix4x4 { position = pos, rotation = q, scale = s, set = true };
 
         public Vector3 MultiplyPoint(Vector3 p)
@@ -85,9 +84,9 @@ namespace UnityEngine
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0}, {1}, {2}, {3})", r, g, b, a);
     }
 
-    public enum KeyCode { None, Escape, R, Space, Return }
+    public enum KeyCode { Escape, R }
 
-    public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, OSXPlayer, IPhonePlayer, Android }
+    public enum RuntimePlatform { LinuxPlayer, OSXPlayer, IPhonePlayer }
 
     public class HideInInspector : Attribute { }
     public class SerializeField : Attribute { }
@@ -110,8 +109,6 @@ namespace UnityEngine
     {
         public static float timeScale = 1;
         public static float fixedDeltaTime = 0.02f;
-        public static float deltaTime { get; internal set; }
-        public static float time => (float)Engine.clock;
     }
 
     public static class Input
@@ -168,7 +165,7 @@ namespace UnityEngine
         public Material sharedMaterial => sharedMaterials.Length > 0 ? sharedMaterials[0] : null;
     }
 
-    public class Skybox : Behaviour { public Material material; }
+    public class Skybox : Behaviour { }
 
     public class AudioSource : Behaviour
     {
@@ -182,9 +179,8 @@ namespace UnityEngine
 
     public class Collision
     {
-        internal Collision(GameObject other) { gameObject = other; collider = other.GetComponent<Collider>(); }
+        internal Collision(GameObject other) { gameObject = other; }
         public GameObject gameObject { get; }
-        public Collider collider { get; }
     }
 
     public class Rigidbody : Component { public bool isKinematic; }

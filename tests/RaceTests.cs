@@ -6,7 +6,7 @@ using Xunit;
 public class RaceTests : Play
 {
     static GameManagerGP Manager => Find("GameManager").GetComponent<GameManagerGP>();
-    static string[] Shown(params string[] names) => names.Where(n => Play.Shown(n)).ToArray();
+    static string[] Visible(params string[] names) => names.Where(Shown).ToArray();
 
     [Fact]
     public void RaceSetUpPlacesTheSavedCarInTheChosenLevelFrozenUnderTheStartPanel()
@@ -16,13 +16,13 @@ public class RaceTests : Play
         PlayerPrefs.SetInt("demo", 1);
         Load(2);
         Assert.Equal(0, Time.timeScale);
-        Assert.Equal(new[] { "StartPanel", "Car3", "L12", "Env0" }, Shown("StartPanel", "Car0", "Car3", "L11", "L12", "Env0", "Env1", "Env2"));
+        Assert.Equal(new[] { "StartPanel", "Car3", "L12", "Env0" }, Visible("StartPanel", "Car0", "Car3", "L11", "L12", "Env0", "Env1", "Env2"));
         Assert.Equal(Manager.objectiveTextStrings[12], Text("Objective"));
         Assert.Equal(Manager.StartingPositions[12].position, Find("Car3").transform.position);
         Assert.Equal("Sky0", RenderSettings.skybox.name);
         Run("click GameManagerGP.startButton");
         Assert.Equal(1, Time.timeScale);
-        Assert.False(Play.Shown("StartPanel"));
+        Assert.False(Shown("StartPanel"));
     }
 
     [Fact]
@@ -32,7 +32,7 @@ public class RaceTests : Play
         {
             Race(0, level);
             Assert.Equal(sky, RenderSettings.skybox.name);
-            Assert.Equal(env == null ? new string[0] : new[] { env }, Shown("Env0", "Env1", "Env2"));
+            Assert.Equal(env == null ? new string[0] : new[] { env }, Visible("Env0", "Env1", "Env2"));
         }
     }
 
@@ -42,7 +42,7 @@ public class RaceTests : Play
         foreach (var (mode, prefix, text, start) in new[] { (0, "B", 51, 50), (1, "M", 57, 56), (2, "E", 63, 62) })
         {
             Race(1, 0, mode);
-            Assert.Equal(new[] { prefix + "0", "Env" + mode }, Shown(prefix + "0", "L0", "Env0", "Env1", "Env2"));
+            Assert.Equal(new[] { prefix + "0", "Env" + mode }, Visible(prefix + "0", "L0", "Env0", "Env1", "Env2"));
             Assert.Equal(Manager.objectiveTextStrings[text], Manager.StartMissionText.text);
             Assert.Equal(Manager.StartingPositions[start].position, Find("Car0").transform.position);
         }
@@ -54,10 +54,10 @@ public class RaceTests : Play
         foreach (var (area, start) in new[] { (0, 0), (1, 5), (2, 20) })
         {
             Race(2, area);
-            Assert.Equal(new[] { "Env" + area }, Shown("Env0", "Env1", "Env2", "L0"));
+            Assert.Equal(new[] { "Env" + area }, Visible("Env0", "Env1", "Env2", "L0"));
             Assert.Equal(Manager.objectiveTextStrings[50], Manager.StartMissionText.text);
             Assert.Equal(Manager.StartingPositions[start].position, Find("Car0").transform.position);
-            Assert.False(Play.Shown("Arrow"));
+            Assert.False(Shown("Arrow"));
         }
     }
 
@@ -66,14 +66,14 @@ public class RaceTests : Play
     {
         Race(0, 3);
         Run("key Escape");
-        Assert.True(Play.Shown("PausePanel") && Time.timeScale == 0);
+        Assert.True(Shown("PausePanel") && Time.timeScale == 0);
         Assert.Equal("Level 4: keep going", Text("PauseText"));
         Run("key Escape");
-        Assert.True(!Play.Shown("PausePanel") && Time.timeScale == 1);
+        Assert.True(!Shown("PausePanel") && Time.timeScale == 1);
         Run("click GameManagerGP.PauseGameButton");
-        Assert.True(Play.Shown("PausePanel") && Time.timeScale == 0);
+        Assert.True(Shown("PausePanel") && Time.timeScale == 0);
         Run("click GameManagerGP.ResumeButton");
-        Assert.True(!Play.Shown("PausePanel") && Time.timeScale == 1);
+        Assert.True(!Shown("PausePanel") && Time.timeScale == 1);
     }
 
     [Fact]
@@ -83,9 +83,9 @@ public class RaceTests : Play
         foreach (var (choice, controller) in new[] { ("tilt", 1), ("steering", 2), ("arrowbuttons", 0) })
         {
             Run("click GameManagerGP.SettingsBtn");
-            Assert.True(Play.Shown("Settings") && Time.timeScale == 0);
+            Assert.True(Shown("Settings") && Time.timeScale == 0);
             Run("click GameManagerGP." + choice);
-            Assert.True(!Play.Shown("Settings") && Time.timeScale == 1);
+            Assert.True(!Shown("Settings") && Time.timeScale == 1);
             Assert.Equal(controller, Find("MobileButtons").GetComponent<RCC_MobileButtons>().controllerType);
         }
     }
@@ -95,22 +95,22 @@ public class RaceTests : Play
     {
         Load(2);
         Run("click GameManagerGP.startButton", "wait 1.9");
-        Assert.False(Play.Shown("RaceDemo"));
+        Assert.False(Shown("RaceDemo"));
         Run("wait 0.1");
         foreach (var panel in new[] { "RaceDemo", "BrakeDemo", "MovementDemo", "NitroDemo", "NitroStatusDemo", "SettingDemo", "PauseDemo" })
         {
             if (panel != "RaceDemo") Run("wait 3");
-            Assert.True(Play.Shown(panel), panel);
+            Assert.True(Shown(panel), panel);
             Assert.Equal(0, Time.timeScale);
             Run("click GameManagerGP.OKButton");
             Assert.Equal(1, Pref("demo"));
-            Assert.False(Play.Shown(panel));
+            Assert.False(Shown(panel));
         }
         Run("wait 4");
         Assert.Equal(1, Time.timeScale);
         Load(2);
         Run("click GameManagerGP.startButton", "wait 4");
-        Assert.False(Play.Shown("RaceDemo"));
+        Assert.False(Shown("RaceDemo"));
     }
 
     [Fact]
@@ -118,18 +118,18 @@ public class RaceTests : Play
     {
         Race(0, 0);
         Run("enter Car0 L0C0");
-        Assert.Equal(new[] { "L0C1" }, Shown("L0C0", "L0C1", "L0C2"));
+        Assert.Equal(new[] { "L0C1" }, Visible("L0C0", "L0C1", "L0C2"));
         Run("enter L0O1 L0C1");
-        Assert.Equal(new[] { "L0C1", "L0C2" }, Shown("L0C0", "L0C1", "L0C2"));
+        Assert.Equal(new[] { "L0C1", "L0C2" }, Visible("L0C0", "L0C1", "L0C2"));
         Run("enter Car0 L0C1", "enter Car0 L0C2", "enter Car0 L0C3");
         Assert.Equal("Pos : 1", Text("Position"));
         Assert.Equal(0.33f, Time.timeScale);
-        Assert.Empty(Shown("Gas", "Brake", "CompletePanel"));
+        Assert.Empty(Visible("Gas", "Brake", "CompletePanel"));
         Assert.True(Find("Car0").GetComponent<AudioSource>().mute);
         Run("enter L0O2 L0C3", "wait 3.1");
-        Assert.True(Play.Shown("CompletePanel"));
+        Assert.True(Shown("CompletePanel"));
         Assert.Equal(0, Time.timeScale);
-        Assert.False(Find("L0C3").GetComponent<CheckPointsManager>().is1stPosAssign && Find("L0C3").GetComponent<CheckPointsManager>().Is2ndPosAssign);
+        Assert.False(Find("L0C3").GetComponent<CheckPointsManager>().Is2ndPosAssign);
     }
 
     [Fact]
@@ -144,7 +144,7 @@ public class RaceTests : Play
             Assert.Equal("Pos : " + (before + 1), Text("Position"));
             Assert.Equal(new[] { "2nd", "3rd", "4th" }[before - 1] + " Position", Text("WinText"));
             Assert.Equal(prizes[before], Pref("coins"));
-            Assert.Equal(before == 1 ? new[] { "Star2", "Star3" } : new[] { "Star1", "Star2", "Star3" }, Shown("Star1", "Star2", "Star3"));
+            Assert.Equal(before == 1 ? new[] { "Star2", "Star3" } : new[] { "Star1", "Star2", "Star3" }, Visible("Star1", "Star2", "Star3"));
         }
     }
 
@@ -153,7 +153,7 @@ public class RaceTests : Play
     {
         Race(0, 2);
         Run("enter Car0 L2C0", "enter L2O1 L2C1", "enter Car0 L2C2");
-        Assert.True(Play.Shown("L2C3") && !Play.Shown("CompletePanel"));
+        Assert.True(Shown("L2C3") && !Shown("CompletePanel"));
         Race(0, 2);
         Run("enter Car0 L2C0", "enter Car0 L2C1", "enter Car0 L2C2", "wait 3.1");
         Assert.Equal("1st Position", Text("WinText"));
@@ -171,7 +171,7 @@ public class RaceTests : Play
         Assert.Equal("1st Position", Text("WinText"));
         Assert.Equal(" 3000", Text("RewardText"));
         Assert.Equal(3000, Pref("coins"));
-        Assert.Equal(new[] { "Star3" }, Shown("Star1", "Star2", "Star3"));
+        Assert.Equal(new[] { "Star3" }, Visible("Star1", "Star2", "Star3"));
         Assert.Equal(1, Pref("unlock"));
     }
 
@@ -199,13 +199,13 @@ public class RaceTests : Play
     {
         Race(0, 3);
         for (int i = 0; i < 19; i++) Run("hit Car0 Env0Rock");
-        Assert.True(Play.Shown("Gas"));
+        Assert.True(Shown("Gas"));
         Run("hit Car0 Env0Rock");
-        Assert.Empty(Shown("Gas", "Brake"));
+        Assert.Empty(Visible("Gas", "Brake"));
         Run("wait 1.4");
-        Assert.False(Play.Shown("FailPanel"));
+        Assert.False(Shown("FailPanel"));
         Run("wait 0.1");
-        Assert.True(Play.Shown("FailPanel") && Play.Shown("Skip") && Time.timeScale == 0);
+        Assert.True(Shown("FailPanel") && Shown("Skip") && Time.timeScale == 0);
         Assert.True(Find("Music").GetComponent<AudioSource>().mute);
         Assert.Equal("Level 4 failed", Text("FailText"));
     }
@@ -215,7 +215,7 @@ public class RaceTests : Play
     {
         Race(0, 10);
         Run("enter Car0 Env0Coin0", "enter Car0 Env0Coin1", "enter Car0 Env0Fall", "wait 1.5");
-        Assert.True(Play.Shown("FailPanel") && !Play.Shown("Skip"));
+        Assert.True(Shown("FailPanel") && !Shown("Skip"));
         Assert.Equal("You have collected 2coins. Your bonus is 20", Text("FailText"));
         Assert.Equal(20, Pref("coins"));
     }
@@ -254,11 +254,11 @@ public class RaceTests : Play
     {
         Race(2, 1);
         Run("enter Car0 Env1Coin0", "enter Car0 Env1Coin2");
-        Assert.Equal(new[] { "Env1Coin1" }, Shown("Env1Coin0", "Env1Coin1", "Env1Coin2"));
+        Assert.Equal(new[] { "Env1Coin1" }, Visible("Env1Coin0", "Env1Coin1", "Env1Coin2"));
         Run("enter Car0 Env1Finish", "wait 9");
-        Assert.False(Play.Shown("CompletePanel2"));
+        Assert.False(Shown("CompletePanel2"));
         Run("wait 0.2");
-        Assert.True(Play.Shown("CompletePanel2") && Time.timeScale == 0);
+        Assert.True(Shown("CompletePanel2") && Time.timeScale == 0);
         Assert.Equal("You have collected 2coins. Your bonus is 20", Text("BonusText"));
         Assert.Equal(20, Pref("coins"));
     }
