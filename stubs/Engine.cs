@@ -194,7 +194,7 @@ namespace UnityEngine
         }
 
         /// <summary>One frame: Starts, Updates, coroutines, Invokes, LateUpdates, destroys, then a scene load.</summary>
-        public static void Step(float seconds = 0.02f)
+        public static void Step(float seconds)
         {
             frameCount++;
             double deltaTime = seconds * Time.timeScale;
@@ -292,7 +292,7 @@ namespace UnityEngine
         }
 
         /// <summary>Sends a message with an argument to every active script on g.</summary>
-        public static void SendMessage(GameObject g, string message, object arg)
+        static void SendMessage(GameObject g, string message, object arg)
         {
             foreach (var mb in g.components.OfType<MonoBehaviour>().ToList()) if (mb.live) Send(mb, message, arg);
         }
