@@ -10,6 +10,9 @@ public static class Scenes
 {
     public const int CareerLevels = 50, QuickLevels = 6, Checkpoints = 4, CollectTarget = 3;
 
+    /// <summary>A collecting chain long enough that one of the 4 racers reaches the target before it ends.</summary>
+    public const int CollectCheckpoints = 4 * (CollectTarget - 1) + 1;
+
     /// <summary>Registers the scenes in build order: 0 Splash, 1 MainMenu, 2 GP.</summary>
     public static void Register()
     {
@@ -212,14 +215,15 @@ public static class Scenes
     {
         var level = Obj(name, parent, false);
         CheckPointsManager previous = null;
-        for (int j = 0; j < Checkpoints; j++)
+        int count = collecting ? CollectCheckpoints : Checkpoints;
+        for (int j = 0; j < count; j++)
         {
             var cp = Obj(name + "C" + j, level, j == 0, "CheckPoint");
             cp.transform.position = new Vector3(50 * j, 0, 100 * (j + 1));
             cp.AddComponent<BoxCollider>();
             var manager = cp.AddComponent<CheckPointsManager>();
             manager.IsRace = !collecting;
-            manager.IsFinalCheckPoint = j == Checkpoints - 1;
+            manager.IsFinalCheckPoint = j == count - 1;
             manager.PositionText = positionText;
             if (previous != null) previous.ActiveNextCheck = cp;
             previous = manager;

@@ -106,12 +106,11 @@ public class GameManagerGP : MonoBehaviour {
                 }
             }
             // Scenery repeats in blocks of five levels. For example, level 12 falls in 10 to 14
-            // and gets Env[0], while level 22 falls in 20 to 24 and gets Env[2]. Levels 45 to 49
-            // match no branch and get no scenery.
+            // and gets Env[0], while level 22 falls in 20 to 24 and gets Env[2].
             if (curLevel <= 4 || (curLevel > 9 && curLevel <= 14) || (curLevel > 24 && curLevel <= 29) || (curLevel > 39 && curLevel <= 44)) {
                 Env[0].SetActive(true);
             }
-            else if ((curLevel > 4 && curLevel <= 9) || (curLevel > 14 && curLevel <= 19) || (curLevel > 29 && curLevel <= 34)) {
+            else if ((curLevel > 4 && curLevel <= 9) || (curLevel > 14 && curLevel <= 19) || (curLevel > 29 && curLevel <= 34) || (curLevel > 44 && curLevel <= 49)) {
                 Env[1].SetActive(true);
             }
             else if ((curLevel > 19 && curLevel <= 24) || (curLevel > 34 && curLevel <= 39)) {

@@ -44,8 +44,8 @@ public class OpponentManager : MonoBehaviour
     {
         if(!IsRace)
         {
-            // Checked every frame, so completion repeats while it holds. With TargetPoints left at
-            // 0 it holds from the first frame.
+            // Checked every frame; PlayerManager starts the completion on the first call only. With
+            // TargetPoints left at 0 it holds from the first frame.
             if(OppPoints==TargetPoints || Opp2Points==TargetPoints || Opp3Points==TargetPoints )           
             {                     
                 FindObjectOfType<CheckPointsManager>().Position =2; 

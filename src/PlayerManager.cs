@@ -15,6 +15,7 @@ public class PlayerManager : MonoBehaviour
     public Slider HealthSlider;
 
     bool IsRace;
+    bool isGameFinish;
 
     public GameObject GameCompletePanel;
     public GameObject GameCompletePanelSecond;
@@ -99,6 +100,9 @@ public class PlayerManager : MonoBehaviour
 
     public void CheckForCompletion()
     {
+        if (isGameFinish)
+            return;
+        isGameFinish = true;
         StartCoroutine(GameCompleteCoroutine());
 
     }

@@ -28,7 +28,7 @@ public class RaceTests : Play
     [Fact]
     public void SkyBandsAndSceneryBlocksFollowTheCareerLevel()
     {
-        foreach (var (level, sky, env) in new[] { (14, "Sky0", "Env0"), (15, "Sky1", "Env1"), (22, "Sky1", "Env2"), (30, "Sky2", "Env1"), (45, "Sky2", null) })
+        foreach (var (level, sky, env) in new[] { (14, "Sky0", "Env0"), (15, "Sky1", "Env1"), (22, "Sky1", "Env2"), (30, "Sky2", "Env1"), (45, "Sky2", "Env1") })
         {
             Race(0, level);
             Assert.Equal(sky, RenderSettings.skybox.name);
@@ -157,9 +157,13 @@ public class RaceTests : Play
         Race(0, 2);
         Run("enter Car0 L2C0", "enter Car0 L2C1", "enter Car0 L2C2", "wait 3.1");
         Assert.Equal("1st Position", Text("WinText"));
+        Run("wait 3");
+        Assert.Equal(0, Time.timeScale);
         Race(0, 2);
         Run("enter L2O2 L2C0", "enter L2O2 L2C1", "enter Car0 L2C2", "enter L2O2 L2C3", "wait 3.1");
         Assert.Equal("2nd Position", Text("WinText"));
+        Run("wait 3");
+        Assert.Equal(0, Time.timeScale);
     }
 
     [Fact]
