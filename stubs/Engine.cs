@@ -180,7 +180,7 @@ namespace UnityEngine
             else pendingLoad = index;
         }
 
-        /// <summary>Drops the current scene's objects and builds the asked one at once.</summary>
+        /// <summary>Drops the current scene's objects, builds the asked one at once and starts its scripts.</summary>
         public static void Load(int index)
         {
             foreach (var g in objects) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
@@ -189,8 +189,18 @@ namespace UnityEngine
             sceneIndex = index;
             building = true;
             try { scenes[index].build(); } finally { building = false; }
+            RenderSettings.skybox = null;
             foreach (var root in roots.ToList()) Refresh(root);
             Out.WriteLine("Scene loaded: " + sceneName);
+            StartAll();
+        }
+
+        /// <summary>Start for each active script that has not had it, and for those that these Starts enable.</summary>
+        static void StartAll()
+        {
+            List<MonoBehaviour> todo;
+            while ((todo = behaviours.Where(b => b.live && !b.started).ToList()).Count > 0)
+                foreach (var b in todo) if (b.live && !b.started) { b.started = true; Send(b, "Start"); }
         }
 
         /// <summary>One frame: Starts, Updates, coroutines, Invokes, LateUpdates, destroys, then a scene load.</summary>
@@ -199,9 +209,7 @@ namespace UnityEngine
             frameCount++;
             double deltaTime = seconds * Time.timeScale;
             Input.NextFrame();
-            List<MonoBehaviour> todo;
-            while ((todo = behaviours.Where(b => b.live && !b.started).ToList()).Count > 0)
-                foreach (var b in todo) if (b.live && !b.started) { b.started = true; Send(b, "Start"); }
+            StartAll();
             foreach (var b in behaviours.ToList()) if (b.live && b.started) Send(b, "Update");
             foreach (var co in coroutines.ToList())
                 if (coroutines.Contains(co) && frameCount >= co.frame && clock + 1e-6 >= co.until) Advance(co);

@@ -51,16 +51,16 @@ public class GarageTests : Play
     [Fact]
     public void GoLoadsAtOnceInQuickRaceAndAfterTwoSecondsInFreeDrive()
     {
-        PlayerPrefs.SetInt("GameMode", 1);
-        Load(1);
-        Run("click GameManagerMM.playButton", "click GarageUpdation.goButton");
-        Assert.Equal("GP", Engine.sceneName);
         PlayerPrefs.SetInt("GameMode", 2);
         Load(1);
         Run("click GameManagerMM.playButton", "click GarageUpdation.goButton", "wait 1.9");
         Assert.Equal("MainMenu", Engine.sceneName);
         Assert.True(Shown("Loading"));
         Run("wait 0.1");
+        Assert.Equal("GP", Engine.sceneName);
+        PlayerPrefs.SetInt("GameMode", 1);
+        Load(1);
+        Run("click GameManagerMM.playButton", "click GarageUpdation.goButton");
         Assert.Equal("GP", Engine.sceneName);
     }
 }
