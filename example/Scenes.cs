@@ -10,8 +10,9 @@ public static class Scenes
 {
     public const int CareerLevels = 50, QuickLevels = 6, Checkpoints = 4, CollectTarget = 3;
 
-    /// <summary>A collecting chain long enough that one of the 4 racers reaches the target before it ends.</summary>
-    public const int CollectCheckpoints = 4 * (CollectTarget - 1) + 1;
+    /// <summary>A collecting chain long enough that one of the 4 racers reaches the target before it ends;
+    /// the checkpoint that brings a racer to the target must still have a next one.</summary>
+    public const int CollectCheckpoints = 4 * (CollectTarget - 1) + 2;
 
     /// <summary>Registers the scenes in build order: 0 Splash, 1 MainMenu, 2 GP.</summary>
     public static void Register()

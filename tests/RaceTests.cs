@@ -160,10 +160,12 @@ public class RaceTests : Play
         Run("wait 3");
         Assert.Equal(0, Time.timeScale);
         Race(0, 2);
-        Run("enter L2O2 L2C0", "enter L2O2 L2C1", "enter Car0 L2C2", "enter L2O2 L2C3", "wait 3.1");
+        Run("enter L2O1 L2C0", "enter L2O1 L2C1", "enter L2O2 L2C2", "enter L2O2 L2C3", "enter L2O3 L2C4", "enter L2O3 L2C5",
+            "enter Car0 L2C6", "enter Car0 L2C7", "enter L2O3 L2C8", "wait 3.1");
         Assert.Equal("2nd Position", Text("WinText"));
         Run("wait 3");
         Assert.Equal(0, Time.timeScale);
+        Assert.DoesNotContain("Exception", log.ToString());
     }
 
     [Fact]
