@@ -192,10 +192,11 @@ public class GameManagerGP : MonoBehaviour {
     }
 
     void Update() {                                       // For pausing game
-        // Escape toggles the pause panel. Only one branch runs per frame, so a single press opens
-        // or closes it but never both.
+        // Escape toggles the pause panel while play runs; over a screen that froze play (start,
+        // fail, settings) it opens nothing. Only one branch runs per frame, so a single press
+        // opens or closes it but never both.
         if (GamePausedPanel.activeInHierarchy == false) {
-            if (Input.GetKeyDown(KeyCode.Escape)) {
+            if (Input.GetKeyDown(KeyCode.Escape) && Time.timeScale != 0) {
                 GamePausedPanel.SetActive(true);
                 Time.timeScale = 0;
             }

@@ -31,6 +31,7 @@ public class GameManagerMM : MonoBehaviour {
             foreach (AudioSource audioSourceObject in audioSourceObjects) {
                 audioSourceObject.mute = true;
             }
+            sound.GetComponent<Image>().sprite = soundOff;
         }
     }
     private void LateUpdate() {
