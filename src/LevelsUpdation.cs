@@ -20,7 +20,7 @@ public class LevelsUpdation : MonoBehaviour
 
             else
             {
-                levelButtons[i].transform.GetChild(0).gameObject.SetActive(false); ;
+                levelButtons[i].transform.GetChild(0).gameObject.SetActive(false);
             }
         }
     }

@@ -162,8 +162,8 @@ public class PlayerManager : MonoBehaviour
 
     public void Revive()
     {
-        playerTrans.position = newPlayerTrans.transform.position;
-        playerTrans.rotation = newPlayerTrans.transform.rotation;
+        playerTrans.position = newPlayerTrans.position;
+        playerTrans.rotation = newPlayerTrans.rotation;
 
         GetComponent<Rigidbody>().isKinematic = true;
 

@@ -13,8 +13,7 @@ public class SmoothFollowTarget : MonoBehaviour
 		}
 		else{
 			// Height scales the target's y rather than adding an offset; 1 copies it.
-			Vector3 pos =  new Vector3(target.position.x, target.position.y * height, target.position.z);
-			transform.position = pos;
+			transform.position = new Vector3(target.position.x, target.position.y * height, target.position.z);
 		}
 	}
 }
